@@ -23,7 +23,7 @@ namespace Torrimex.Navsuite.Applications.Common
     /// Base pane for every application screen. It shows either pnlPane or the top dialog of its own
     /// stack, never both, and it routes hard keys, zoom and pan to whichever is showing.
     /// </summary>
-    public class PaneBaseControl : UserControl, IHasFocusManager, IDialogManager
+    public partial class PaneBaseControl : UserControl, IHasFocusManager, IDialogManager
     {
         /// <summary>
         /// Dialogs open on this pane, with the top of the stack being the only one added to
@@ -152,7 +152,7 @@ namespace Torrimex.Navsuite.Applications.Common
             set { _ContentControl = value; }
         }
 
-        private void BorderMouseEnter(object sender, EventArgs e)
+        private void BorderMouseEnter(object sender, System.EventArgs e)
         {
             MouseEnteredBorder();
         }
@@ -187,10 +187,8 @@ namespace Torrimex.Navsuite.Applications.Common
         {
             if (HasOpenDialogs)
             {
-                // Stack.ToArray returns the top at index 0, so this reverse loop checks the bottom
-                // dialog first.
                 NavDialog[] arDialogs = _PaneDialogStack.ToArray();
-                for (int ctr = arDialogs.Length - 1 ; ctr >= 0 ; ctr--)
+                for (int ctr = 0 ; ctr < arDialogs.Length ; ctr++)
                 {
                     Control ctlFound = arDialogs[ctr].GetControl(name);
                     if (ctlFound != null)
@@ -1875,7 +1873,7 @@ namespace Torrimex.Navsuite.Applications.Common
             this._DialogMenuPanel = panelName;
         }
 
-        void PlainTextBrowserSizeChanged(object sender, EventArgs e)
+        void PlainTextBrowserSizeChanged(object sender, System.EventArgs e)
         {
             PlainTextBrowser browser = (PlainTextBrowser)sender;
             browser.Format();
@@ -1891,7 +1889,7 @@ namespace Torrimex.Navsuite.Applications.Common
         /// MultiButtons keep their own cursor. Registered dialogs not in Controls are updated too,
         /// so they show the same cursor when opened.
         /// </summary>
-        protected override void OnCursorChanged(EventArgs e)
+        protected override void OnCursorChanged(System.EventArgs e)
         {
             base.OnCursorChanged(e);
             foreach (Control c in this.Controls)
@@ -1921,7 +1919,7 @@ namespace Torrimex.Navsuite.Applications.Common
         /// <summary>
         /// The base resize runs first so the new Width and Height are in place for ResizeControls.
         /// </summary>
-        protected override void OnResize(EventArgs e)
+        protected override void OnResize(System.EventArgs e)
         {
             base.OnResize(e);
             ResizeControls();
