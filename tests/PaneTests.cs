@@ -67,7 +67,7 @@ namespace Torrimex.Navsuite.Applications.Common.Tests
         }
 
         [Fact]
-        public void ActivatePane_ForNavAssist_SetsTheModeByTheMenuAndCentresTheCursorOnTheCanvas()
+        public void ActivatePane_ForNavAssist_SetsTheModeByWhetherTheMenuIsVisible()
         {
             TestHost host = new TestHost();
             TestPane pane = Panes.Ready(host);
