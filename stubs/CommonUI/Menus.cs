@@ -2,6 +2,7 @@
 // button, the panels of buttons and the menu that holds them. The theme keys that name images in
 // the real toolkit name plain colours here.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -205,10 +206,8 @@ namespace Torrimex.Navsuite.Common.UI
             set
             {
                 _CurrentTheme = value;
-                foreach (Control panel in Controls)
+                foreach (SoftKeyPanel panel in Panels())
                 {
-                    if (!(panel is SoftKeyPanel))
-                        continue;
                     panel.BackColor = value.GetColor(KeyDefaultPanelBackgroundImage);
                     foreach (MultiButton button in panel.Controls)
                         button.CurrentTheme = value;
@@ -225,11 +224,10 @@ namespace Torrimex.Navsuite.Common.UI
             set
             {
                 _Available = value;
-                foreach (Control panel in Controls)
+                foreach (SoftKeyPanel panel in Panels())
                 {
-                    if (panel is SoftKeyPanel)
-                        foreach (MultiButton button in panel.Controls)
-                            button.Enabled = value;
+                    foreach (MultiButton button in panel.Controls)
+                        button.Enabled = value;
                 }
             }
         }
@@ -285,12 +283,19 @@ namespace Torrimex.Navsuite.Common.UI
             SoftKeyPanel current = Controls[name] as SoftKeyPanel;
             if (current == null)
                 return;
-            foreach (Control panel in Controls)
-            {
-                if (panel is SoftKeyPanel)
-                    panel.Visible = panel == current;
-            }
+            foreach (SoftKeyPanel panel in Panels())
+                panel.Visible = panel == current;
             CurrentPanel = current;
+        }
+
+        private IEnumerable<SoftKeyPanel> Panels()
+        {
+            foreach (Control control in Controls)
+            {
+                SoftKeyPanel panel = control as SoftKeyPanel;
+                if (panel != null)
+                    yield return panel;
+            }
         }
 
         /// <summary>
