@@ -133,9 +133,12 @@ namespace Torrimex.Navsuite.Common.UI
             return false;
         }
 
+        /// <summary>
+        /// The application keys scroll as the pan keys do.
+        /// </summary>
         public virtual bool HandleAppKeys(Keys keyCode)
         {
-            return false;
+            return HandlePanButton(keyCode);
         }
 
         public void DialogFocusTransfer(Keys keyCode)
@@ -248,11 +251,6 @@ namespace Torrimex.Navsuite.Common.UI
             PlainTextBrowser browser = _AppControl as PlainTextBrowser;
             return browser != null && browser.ScrollByKey(keyCode);
         }
-
-        public override bool HandleAppKeys(Keys keyCode)
-        {
-            return HandlePanButton(keyCode);
-        }
     }
 
     public class NavScrollingGridDialog : NavDialog
@@ -302,9 +300,9 @@ namespace Torrimex.Navsuite.Common.UI
             return used;
         }
 
-        public override bool HandleAppKeys(Keys keyCode)
+        private float Proportion(int column)
         {
-            return HandlePanButton(keyCode);
+            return _ColumnProportions == null ? 1 : _ColumnProportions[column];
         }
 
         private void PaintGrid(object sender, PaintEventArgs e)
@@ -312,7 +310,7 @@ namespace Torrimex.Navsuite.Common.UI
             Font font = GridOverrideFont ?? Font;
             float total = 0;
             for (int column = 0; column < _NumColumns; column++)
-                total += _ColumnProportions == null ? 1 : _ColumnProportions[column];
+                total += Proportion(column);
             for (int row = _TopRow; row < _Rows.Count; row++)
             {
                 float x = 0;
@@ -320,7 +318,7 @@ namespace Torrimex.Navsuite.Common.UI
                 string[] cells = _Rows[row].Value;
                 for (int column = 0; column < _NumColumns && column < cells.Length; column++)
                 {
-                    float width = Body.Width * (_ColumnProportions == null ? 1 : _ColumnProportions[column]) / total;
+                    float width = Body.Width * Proportion(column) / total;
                     Rectangle cell = new Rectangle((int)x, y, (int)width, _RowHeight);
                     TextRenderer.DrawText(e.Graphics, cells[column], font, cell, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                     x += width;
