@@ -118,17 +118,19 @@ namespace Torrimex.Navsuite.Applications.Common
                 if (appUnavailableReason == AppUnavailableReason.AppAvailable)
                 {
                     pane = cachedPane;
+                    //Delete off the refreshed queue as it is about to be added to the delivered que again.
+                    myCachedPanes.Remove(theKey);
                 }
-                else // App is unavailable - display a message instead of the cached pane
+                else // App is unavailable - display a message instead of the cached pane, which stays cached
                 {
                     var appUnavailable = AppUnavailableNoticeGenerator.GetAppUnavailableNotices(paneArgs);
                     TraceLogFilter.WriteLine(TraceLevel.Info, "Application is unavailable:\r\n"
                                                               + string.Join(System.Environment.NewLine, appUnavailable));
                     pane = new AppNotAvailableForm(appUnavailable);
                     pane.Controller = new AppNotAvailableController(pane, appUnavailableReason);
+                    pane.ApplicationType = paneArgs.Application;
+                    myDeliveredPanes.Add(pane);
                 }
-                //Always delete off the refreshed queue as it is about to be added to the delivered que again.
-                myCachedPanes.Remove(theKey);
             }
             
             // Clear the 'is in cache flag' - This is to support the comparison in FinishedWithPane where 
@@ -174,13 +176,13 @@ namespace Torrimex.Navsuite.Applications.Common
 
             string theKey = BuildKeyForCache(paneArgs);
 
-            // An older pane under the same key is dropped from both lists without being disposed,
-            // and the new pane takes its key.
+            // An older pane under the same key is dropped from both lists and disposed, and the
+            // new pane takes its key.
             if (myCachedPanes.ContainsKey(theKey))
             {
                 PaneBaseControl _cachedPane = (PaneBaseControl)myCachedPanes[theKey] ;
                 myDeliveredPanes.Remove(_cachedPane);
-                myCachedPanes.Remove(theKey);
+                KillThePane(_cachedPane);
             }
             
             //Do we need to cache it or kill it

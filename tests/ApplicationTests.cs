@@ -206,7 +206,7 @@ namespace Torrimex.Navsuite.Applications.Common.Tests
         }
 
         [Fact]
-        public void FinishedWithPane_DisposesAPaneThatIsNotCached()
+        public void FinishedWithPane_DisposesAPaneThatIsNotCached_OrThatANewerPaneReplacesInTheCache()
         {
             TestApplication app = new TestApplication();
             TestPane pane = (TestPane)app.DeliverPane(Request());
@@ -215,7 +215,13 @@ namespace Torrimex.Navsuite.Applications.Common.Tests
             app.FinishedWithPane(pane);
 
             Assert.True(pane.IsDisposed);
-            Assert.NotSame(pane, app.DeliverPane(Request()));
+            PaneBaseControl older = app.DeliverPane(Request());
+            PaneBaseControl newer = app.DeliverPane(Request());
+            Assert.NotSame(pane, older);
+            app.FinishedWithPane(older);
+            app.FinishedWithPane(newer);
+            Assert.True(older.IsDisposed);
+            Assert.Same(newer, app.DeliverPane(Request()));
         }
 
         [Fact]
