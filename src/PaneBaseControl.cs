@@ -378,6 +378,7 @@ namespace Torrimex.Navsuite.Applications.Common
                 lgb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), Color.LightGray,
                    Color.Gray);
                 g.FillRectangle(lgb, 0, 0, this.Width, this.Height);
+                lgb.Dispose();
                 Font f;
                 int borderWidth = 4;
                 // This picks the largest preset font that fits. The arguments 4 and 5, 5 are the
@@ -1688,7 +1689,13 @@ namespace Torrimex.Navsuite.Applications.Common
             if (this.HasOpenDialogs)
                 this.ShowTopDialog();
             else
+            {
                 this.RestorePaneLayout();
+                ApplicationMenu.SetCurrentPanel(this._SavedSoftKeyPanelName);
+                this._SavedSoftKeyPanelName = null;
+                SharedModuleManager.UIModeHandler.Mode = this._SavedUIMode;
+                SharedModuleManager.UIModeHandler.NotifyMode();
+            }
             AnyDialogOpen = this.HasOpenDialogs;
             this.SetFocusableControls();
         }

@@ -87,6 +87,11 @@ namespace Torrimex.Navsuite.Applications.Common.Tests
             pane.CloseSubdialogs("A", true);
             Assert.False(pane.HasOpenDialogs);
             Assert.True(pane.Controls.Contains(pane.Panel) && host.MenuVisible);
+            Assert.Equal(UIMode.Pan_Zoom, SharedModuleManager.UIModeHandler.Mode);
+            pane.ApplicationMenu.SetCurrentPanel("OtherPanel");
+            pane.OpenDialog("A");
+            pane.CloseDialog();
+            Assert.Equal("OtherPanel", pane.ApplicationMenu.CurrentPanel.Name);
         }
 
         [Fact]
