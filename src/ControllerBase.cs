@@ -138,9 +138,8 @@ namespace Torrimex.Navsuite.Applications.Common
             Match match = new Regex(@"^\-?\d+([\.\,]\d+)?").Match(txt);
             if (match.Success)
             {
-                // Convert uses the current culture, so a separator that does not match the culture
-                // may be misread or throw.
-                sliderValue = Convert.ToSingle(match.Value);
+                // A comma or a point is read as the decimal separator, whatever the culture.
+                sliderValue = Convert.ToSingle(match.Value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                 btn.SliderValue = sliderValue;
             }
         }
