@@ -74,7 +74,7 @@ namespace Torrimex.Navsuite.Applications.Common
         {
             if (File.Exists(AppSettingsHelper.ChartManagerPath))
             {
-                EventMediatorFacade.Publish(new EventMediatorPublishableEvents.ApplicationManagementEventArgs(
+                EventMediatorFacade.Publish(new ApplicationManagementEventArgs(
                     AppManagementEvent.Launch, Environment.MachineName, "_chartDatabaseUpdate"));
             }
         }

@@ -29,14 +29,14 @@ namespace Torrimex.Navsuite.Applications.Common
                     {
                         return new []
                                    {
-                                       LT.Get((type + "Unavailable")), "",
+                                       LT.Get(type + "Unavailable"), "",
                                        LT.Get("CHECK CHART KEY"), LT.Get("CHECK CHARTS"),
                                        LT.Get("THIS NODE IS MASTER")
                                    };
                     }
                     return new[]
                                {
-                                   LT.Get((type + "Unavailable")), "",
+                                   LT.Get(type + "Unavailable"), "",
                                    LT.Get("CHECK CHART KEY ON MASTER"), LT.Get("CHECK CHARTS ON MASTER"),
                                    string.Format(LT.Get("MASTER IS {0}"), NodeConfigHelper.Instance.MasterNode)
                                };
@@ -44,24 +44,24 @@ namespace Torrimex.Navsuite.Applications.Common
                 case AppUnavailableReason.Unknown:
                     return paneArgs.View.Split('|');
                 case AppUnavailableReason.NavsuiteMasterUnavailable:
-                    return new[] { LT.Get((type + "Unavailable")), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MASTER IS {0}"), NodeConfigHelper.Instance.MasterNode) };
+                    return new[] { LT.Get(type + "Unavailable"), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MASTER IS {0}"), NodeConfigHelper.Instance.MasterNode) };
                 case AppUnavailableReason.MediaServerUnavailable:
-                    return new[] { LT.Get((type + "Unavailable")), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MEDIA SERVER IS {0}"), MediaServerAvailabilityHandler.Instance.MediaServer) };
+                    return new[] { LT.Get(type + "Unavailable"), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MEDIA SERVER IS {0}"), MediaServerAvailabilityHandler.Instance.MediaServer) };
                 // Video applications also show the media server name, since they depend on it.
                 case AppUnavailableReason.NetworkUnavailable:
                     switch (paneArgs.Application)
                     {
                         case ApplicationType.Video:
                         case ApplicationType.VideoCapture:
-                            return new[] { LT.Get((type + "Unavailable")), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MEDIA SERVER IS {0}"), MediaServerAvailabilityHandler.Instance.MediaServer) };
+                            return new[] { LT.Get(type + "Unavailable"), "", LT.Get(appUnavailableReason.ToString()), string.Format(LT.Get("MEDIA SERVER IS {0}"), MediaServerAvailabilityHandler.Instance.MediaServer) };
                         default:
-                            return new[] { LT.Get((type + "Unavailable")), "", LT.Get(appUnavailableReason.ToString()) };
+                            return new[] { LT.Get(type + "Unavailable"), "", LT.Get(appUnavailableReason.ToString()) };
                     }
                 // This reason gives a single line with no application title or blank line.
                 case AppUnavailableReason.CD_DVD_DriveUnavaialble:
                     return new[] { LT.Get("No DVD/CD Player Available") };
                 default:
-                    return new[] { LT.Get((type + "Unavailable")), "", LT.Get(appUnavailableReason.ToString()) };
+                    return new[] { LT.Get(type + "Unavailable"), "", LT.Get(appUnavailableReason.ToString()) };
             }
         }
     }

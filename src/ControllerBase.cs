@@ -114,8 +114,7 @@ namespace Torrimex.Navsuite.Applications.Common
         /// </summary>
         protected bool SliderStillActive(ValueChangedEventArgs e)
         {
-            var result = e.TimeStamp < _SliderCancelTime;
-            return result;
+            return e.TimeStamp < _SliderCancelTime;
         }
 
         /// <summary>

@@ -26,9 +26,8 @@ namespace Torrimex.Navsuite.Applications.Common
         /// </summary>
         public static void DisplayMessage(ApplicationType appType, ErrorMessage errMessage, ErrorLevel errLevel)
         {
-            string errorString = "An unspecified error has occured";
+            string errorString = ReturnErrorText(errMessage);
             MessageBoxIcon icon = MessageBoxIcon.Error;
-            errorString = ReturnErrorText(errMessage);
 
             switch (errLevel)
             {

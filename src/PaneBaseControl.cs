@@ -374,8 +374,7 @@ namespace Torrimex.Navsuite.Applications.Common
                 if (this.Width == 0 || this.Height == 0)
                     return;
                 Graphics g = e.Graphics;
-                LinearGradientBrush lgb;
-                lgb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), Color.LightGray,
+                LinearGradientBrush lgb = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height), Color.LightGray,
                    Color.Gray);
                 g.FillRectangle(lgb, 0, 0, this.Width, this.Height);
                 lgb.Dispose();
@@ -1090,7 +1089,7 @@ namespace Torrimex.Navsuite.Applications.Common
             // with a non-null value calls this method.
             this._lblTitle.BackColor = this.CurrentTheme.GetColor("PageTitleBackColor");
             this._lblTitle.ForeColor = this.CurrentTheme.GetColor("PageTitleForeColor");
-            this._lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 12.0F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this._lblTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 12.0F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this._lblTitle.Refresh();
 
             _ActiveBorderColor = this.CurrentTheme.GetColor("PaneActiveBorderColor");
@@ -1170,8 +1169,7 @@ namespace Torrimex.Navsuite.Applications.Common
         {
             if (HasOpenDialogs)
             {
-                NavDialog d = this.TopDialog;
-                d.DialogFocusTransfer(keyCode);
+                this.TopDialog.DialogFocusTransfer(keyCode);
                 return;
             }
             // Without a control shape on the canvas, focus moves force the pane into menu mode,
@@ -1246,8 +1244,7 @@ namespace Torrimex.Navsuite.Applications.Common
         {
             if (HasOpenDialogs)
             {
-                NavDialog d = this.TopDialog;
-                d.HandleCrossKey();
+                this.TopDialog.HandleCrossKey();
                 return;
             }
             if (ShowsMainMenu())
@@ -1256,8 +1253,7 @@ namespace Torrimex.Navsuite.Applications.Common
             }
             else
             {
-                SoftKeyPanel panel = this._ApplicationMenu.CurrentPanel;
-                panel.HandleCrossKey();
+                this._ApplicationMenu.CurrentPanel.HandleCrossKey();
                 SharedModuleManager.UIModeHandler.NotifyMode();
             }
         }
@@ -1393,8 +1389,7 @@ namespace Torrimex.Navsuite.Applications.Common
         {
             if (this._Dialogs == null)
                 return null;
-            NavDialog dlg = (NavDialog)this._Dialogs[key];
-            return dlg;
+            return (NavDialog)this._Dialogs[key];
         }
 
 
@@ -2027,12 +2022,11 @@ namespace Torrimex.Navsuite.Applications.Common
         /// </summary>
         public void SetMenuModeIndicator(UIMode newMode)
         {
-            MenuIndicatorMode mimOption;
-            mimOption = this.UseMenuIndicator();
+            MenuIndicatorMode mimOption = this.UseMenuIndicator();
             switch (mimOption)
             {
                 case MenuIndicatorMode.Off:
-                    // SHow Nothing
+                    // Show nothing
                     this._ApplicationMenu.ShowMenuIndicator = false;
                     return;
 
