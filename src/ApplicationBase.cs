@@ -145,9 +145,8 @@ namespace Torrimex.Navsuite.Applications.Common
 
         protected string BuildKeyForCache(ChangePaneContentsEventArgs paneArgs)
         {
-            string key = paneArgs.Application.ToString() + "|"
-                                + paneArgs.ApplicationSubType + "|" + paneArgs.View;
-            return key;
+            return paneArgs.Application.ToString() + "|"
+                + paneArgs.ApplicationSubType + "|" + paneArgs.View;
         }
 
         /// <summary>
@@ -180,9 +179,9 @@ namespace Torrimex.Navsuite.Applications.Common
             // new pane takes its key.
             if (myCachedPanes.ContainsKey(theKey))
             {
-                PaneBaseControl _cachedPane = (PaneBaseControl)myCachedPanes[theKey] ;
-                myDeliveredPanes.Remove(_cachedPane);
-                KillThePane(_cachedPane);
+                PaneBaseControl cachedPane = (PaneBaseControl)myCachedPanes[theKey] ;
+                myDeliveredPanes.Remove(cachedPane);
+                KillThePane(cachedPane);
             }
             
             //Do we need to cache it or kill it

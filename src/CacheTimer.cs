@@ -7,11 +7,11 @@ namespace Torrimex.Navsuite.Applications.Common
     /// </summary>
     public class CacheTimer : Timer
     {
-        private PaneBaseControl myPaneBaseForm;
+        private PaneBaseControl myPane;
 
-        public CacheTimer(PaneBaseControl paneBaseForm)
+        public CacheTimer(PaneBaseControl pane)
         {
-            myPaneBaseForm = paneBaseForm;
+            myPane = pane;
         }       
 
         /// <summary>
@@ -19,8 +19,8 @@ namespace Torrimex.Navsuite.Applications.Common
         /// </summary>
         public PaneBaseControl GetAndClearTimerPane()
         {
-            PaneBaseControl returnVal = myPaneBaseForm;
-            myPaneBaseForm = null;
+            PaneBaseControl returnVal = myPane;
+            myPane = null;
             return returnVal;        
         }
     }
