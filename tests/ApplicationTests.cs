@@ -17,8 +17,8 @@ using Xunit;
 namespace Torrimex.Navsuite.Applications.Common.Tests
 {
     /// <summary>
-    /// Jobs 1 to 4: delivering panes, notice panes, their recovery menus, returning panes and
-    /// disposing the application.
+    /// Delivering panes, notice panes, their recovery menus, returning panes and disposing the
+    /// application.
     /// </summary>
     public class ApplicationTests
     {

@@ -9,8 +9,8 @@ using Xunit;
 namespace Torrimex.Navsuite.Applications.Common.Tests
 {
     /// <summary>
-    /// Jobs 5 to 8, 13 and 15: the dialog stack, the message, report and grid dialogs, finding a
-    /// control by name, and the controller helpers.
+    /// The dialog stack, the message, report and grid dialogs, finding a control by name, and the
+    /// controller helpers.
     /// </summary>
     public class DialogTests
     {

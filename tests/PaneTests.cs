@@ -15,8 +15,8 @@ using Xunit;
 namespace Torrimex.Navsuite.Applications.Common.Tests
 {
     /// <summary>
-    /// Jobs 9 to 12, 14 and 16 to 19: theme and borders, hard keys, menu mode, availability,
-    /// two-dimensional focus, error messages, the cache timer, the cursor and cleanup.
+    /// Theme and borders, hard keys, menu mode, availability, two-dimensional focus, error
+    /// messages, the cache timer, the cursor and cleanup.
     /// </summary>
     public class PaneTests
     {
